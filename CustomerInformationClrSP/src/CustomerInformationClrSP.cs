@@ -57,9 +57,9 @@ public class CustomerInformationClrSP
             // always 50000.
             Guid guidValue = Guid.NewGuid();
 
-            string intralLayerSqlCommand = "INSERT INTO [dbo].[CustomerSalesInformation]([Name], [Sales]) VALUES (@Name, 50000)";
+            string commandText = "INSERT INTO [dbo].[CustomerSalesInformation]([Name], [Sales]) VALUES (@Name, 50000)";
 
-            cmd = new SqlCommand(intralLayerSqlCommand, conn);
+            cmd = new SqlCommand(commandText, conn);
             cmd.Parameters.AddWithValue("@Name", guidValue.ToString());
             
             SqlContext.Pipe.ExecuteAndSend(cmd);
@@ -87,9 +87,9 @@ public class CustomerInformationClrSP
             conn = new SqlConnection("context connection=true");
             conn.Open();
 
-            string intralLayerSqlCommand = "DELETE FROM [DbForClrDemo].[dbo].[CustomerSalesInformation] WHERE ID = @CustomerId";
+            string commandText = "DELETE FROM [DbForClrDemo].[dbo].[CustomerSalesInformation] WHERE ID = @CustomerId";
 
-            cmd = new SqlCommand(intralLayerSqlCommand, conn);
+            cmd = new SqlCommand(commandText, conn);
             // AddWithValue infers a float parameter from the double, so the ID comparison happens
             // as float.
             cmd.Parameters.AddWithValue("@CustomerId", CustomerId);
